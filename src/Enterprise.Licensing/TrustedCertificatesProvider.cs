@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+using Enterprise.Eka.Interfaces.Licensing;
+using Enterprise.Licensing.Properties;
+
+namespace Enterprise.Licensing
+{
+	public sealed class TrustedCertificatesProvider : ITrustedCertificatesProvider
+	{
+		public IReadOnlyCollection<byte[]> LoadSignatureVerificationCertificates()
+		{
+            return new [] { Resources.SignatureVerificationCertificateName };
+		}
+
+		public byte[] LoadServerConnectionCertificate()
+		{
+            return Resources.ServerConnectionCertificateName;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Licensing.LicensingStatus
+{
+    public interface ILicensingStatusManager
+    {
+        void OnLicensingStatusChanged();
+    }
+}
