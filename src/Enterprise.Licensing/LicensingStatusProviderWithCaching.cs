@@ -5,6 +5,7 @@ using System.Linq;
 using Enterprise.Common;
 using Enterprise.Common.Collections;
 using Enterprise.Common.Licensing;
+using Enterprise.Common.Logging;
 using Enterprise.Common.Threading;
 using Enterprise.Configuration;
 using Enterprise.Configuration.Subsets.Licensing;

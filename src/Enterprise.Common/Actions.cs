@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Common
+{
+    public static class Actions
+    {
+        public static readonly Action DoNothing = () => { };
+    }
+}

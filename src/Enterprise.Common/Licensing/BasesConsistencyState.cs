@@ -1,0 +1,9 @@
+namespace Enterprise.Common.Licensing
+{
+    public enum BasesConsistencyState
+    {
+        Unknown,
+        Consistent,
+        Inconsistent,
+    }
+}

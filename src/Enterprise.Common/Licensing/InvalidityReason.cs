@@ -1,0 +1,10 @@
+namespace Enterprise.Common.Licensing
+{
+    public enum InvalidityReason
+    {
+        None,
+        LicenseIsValid,
+        LicenseExpired,
+        BasesCorrupted,
+    }
+}

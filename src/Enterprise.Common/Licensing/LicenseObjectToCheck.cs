@@ -1,0 +1,6 @@
+namespace Enterprise.Common.Licensing
+{
+    public class LicenseObjectToCheck
+    {
+    }
+}

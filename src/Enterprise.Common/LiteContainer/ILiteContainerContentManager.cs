@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Common.LiteContainer
+{
+    public interface ILiteContainerContentManager
+    {
+        Func<T> Register<T>(Func<T> create) where T : class;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Localizing
+{
+    public interface IResourceProvider
+    {
+        string GetString(string name);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Enterprise.Common.Logging
+{
+    public enum EventSeverity
+    {
+        Information,
+        Warning,
+    }
+}

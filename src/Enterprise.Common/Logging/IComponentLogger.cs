@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Logging
+{
+    public interface IComponentLogger
+    {
+        void WriteInformation(string message);
+    }
+}

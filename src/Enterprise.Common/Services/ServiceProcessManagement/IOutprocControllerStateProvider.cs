@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Services.ServiceProcessManagement
+{
+    public interface IOutprocControllerStateProvider
+    {
+        bool IsShuttingDown { get; }
+    }
+}

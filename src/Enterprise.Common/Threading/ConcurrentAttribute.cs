@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Common.Threading
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ConcurrentAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Common.Threading
+{
+    public interface ICancelableDelayedJob
+    {
+        void BlockingCancel();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Common.Threading
+{
+    public interface IDelayedJobExecuter
+    {
+        ICancelableDelayedJob StartPeriodicJob(TimeSpan period, Action job);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Common.Threading
+{
+    public interface IReadWriteGuard
+    {
+        T ExecuteWithReadAccess<T>(Func<T> function);
+    }
+}

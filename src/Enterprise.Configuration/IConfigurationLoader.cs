@@ -1,0 +1,7 @@
+namespace Enterprise.Configuration
+{
+    public interface IConfigurationLoader
+    {
+        T Load<T>();
+    }
+}

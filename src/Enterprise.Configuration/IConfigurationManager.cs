@@ -1,0 +1,7 @@
+namespace Enterprise.Configuration
+{
+    public interface IConfigurationManager : IConfigurationLoader
+    {
+        void Save<T>(T subset);
+    }
+}

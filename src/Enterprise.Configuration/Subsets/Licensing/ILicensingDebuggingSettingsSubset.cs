@@ -1,0 +1,11 @@
+using System;
+
+namespace Enterprise.Configuration.Subsets.Licensing
+{
+    public interface ILicensingDebuggingSettingsSubset
+    {
+        bool IsDebugModeEnabled { get; }
+
+        DateTime Date { get; }
+    }
+}

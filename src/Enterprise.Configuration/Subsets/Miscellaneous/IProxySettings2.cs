@@ -1,0 +1,6 @@
+namespace Enterprise.Configuration.Subsets.Miscellaneous
+{
+    public interface IProxySettings2
+    {
+    }
+}

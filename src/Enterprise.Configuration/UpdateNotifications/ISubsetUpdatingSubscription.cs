@@ -1,0 +1,8 @@
+using System;
+
+namespace Enterprise.Configuration.UpdateNotifications
+{
+    public interface ISubsetUpdatingSubscription : IDisposable
+    {
+    }
+}

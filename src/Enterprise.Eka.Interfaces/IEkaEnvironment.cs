@@ -1,0 +1,7 @@
+namespace Enterprise.Eka.Interfaces
+{
+    public interface IEkaEnvironment
+    {
+        bool ExpandEnvironmentVariable(string variableName, out string result);
+    }
+}

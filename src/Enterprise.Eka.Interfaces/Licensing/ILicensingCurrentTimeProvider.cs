@@ -1,0 +1,9 @@
+using System;
+
+namespace Enterprise.Eka.Interfaces.Licensing
+{
+    public interface ILicensingCurrentTimeProvider
+    {
+        DateTime GetCurrentTimeUtc();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Enterprise.Eka.Interfaces.Licensing
+{
+    public interface ILicensingKeyDataProvider
+    {
+        string GetLicensingKeySerialNumber();
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Enterprise.Eka.Interfaces.Licensing
+{
+    public interface ITrustedCertificatesProvider
+    {
+        IReadOnlyCollection<byte[]> LoadSignatureVerificationCertificates();
+
+        byte[] LoadServerConnectionCertificate();
+    }
+}

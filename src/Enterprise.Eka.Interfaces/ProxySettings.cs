@@ -1,0 +1,6 @@
+namespace Enterprise.Eka.Interfaces
+{
+    public sealed class ProxySettings
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Enterprise.Ksc.Integration.Interfaces
+{
+    public interface IProductSpecificKscEventsNotifier<out TFactory>
+    {
+        TFactory KscEventSettingsFactory { get; }
+
+        void NotifyEvent(KscEvent kscEvent);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Enterprise.Ksc.Integration.Interfaces
+{
+    public class KscEventSettings
+    {
+        public KscEvent ToKscEventWithDescription(string description)
+        {
+            return new KscEvent(this, description);
+        }
+    }
+}
