@@ -1,0 +1,14 @@
+using System;
+
+using Enterprise.Common;
+
+namespace LicensingExample
+{
+    public sealed class SystemCurrentTimeProvider : ICurrentTimeProvider
+    {
+        public DateTime GetCurrentUtcTime()
+        {
+            return DateTime.UtcNow;
+        }
+    }
+}
