@@ -1,5 +1,3 @@
-using System;
-
 using Enterprise.Common.Licensing;
 using Enterprise.Common.Localizing;
 using Enterprise.Common.Logging;
