@@ -25,7 +25,7 @@ namespace Enterprise.Licensing.Tests
         {
             _pool.Setup(pool => pool.Take()).Returns(_pooled.Object);
             _adapter = new LicensingProviderAdapterForPool<ILicensingProvider>(
-                _pool.Object, _service.Object, _logger.Object, TimeSpan.FromMilliseconds(300));
+                _pool.Object, _service.Object, _logger.Object, TimeSpan.FromSeconds(1));
         }
 
         [Fact]
@@ -44,13 +44,15 @@ namespace Enterprise.Licensing.Tests
         [Fact]
         public void TimedOutCallGivesTheConnectionTimeoutDefault()
         {
+            var engineAnswers = new ManualResetEventSlim();
             _pooled.Setup(provider => provider.RefreshTicket()).Returns(() =>
             {
-                Thread.Sleep(1500);
+                engineAnswers.Wait();
                 return Result(LicenseOperationStatus.Success);
             });
 
             var result = _adapter.RefreshTicket();
+            engineAnswers.Set();
 
             Assert.Equal(LicenseOperationStatus.ConnectionTimeout, result.Status);
             Assert.Equal(LicenseOperationStatusCode.ConnectionTimeout, result.StatusCode);
