@@ -3,7 +3,6 @@ using System.Threading;
 
 namespace Enterprise.Common.Threading
 {
-    [Concurrent]
     public sealed class DisposedObjectGuard
     {
         private readonly object _owner;

@@ -2,7 +2,6 @@ using System;
 
 namespace Enterprise.Common.Threading
 {
-    [Concurrent]
     public sealed class SynchronizingGuard
     {
         private readonly object _syncRoot = new object();
