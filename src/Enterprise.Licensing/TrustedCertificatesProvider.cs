@@ -9,12 +9,12 @@ namespace Enterprise.Licensing
 	{
 		public IReadOnlyCollection<byte[]> LoadSignatureVerificationCertificates()
 		{
-            return new [] { Resources.SignatureVerificationCertificateName };
+            return new [] { Resources.SignatureVerificationCertificate };
 		}
 
 		public byte[] LoadServerConnectionCertificate()
 		{
-            return Resources.ServerConnectionCertificateName;
+            return Resources.ServerConnectionCertificate;
 		}
 	}
 }

@@ -53,9 +53,9 @@ namespace Enterprise.Licensing.Properties {
         /// <summary>
         ///   Ищет локализованный ресурс типа Byte[].
         /// </summary>
-        internal static byte[] ServerConnectionCertificateName {
+        internal static byte[] ServerConnectionCertificate {
             get {
-                object obj = ResourceManager.GetObject("ServerConnectionCertificateName", resourceCulture);
+                object obj = ResourceManager.GetObject("ServerConnectionCertificate", resourceCulture);
                 return ((byte[])(obj));
             }
         }
@@ -63,9 +63,9 @@ namespace Enterprise.Licensing.Properties {
         /// <summary>
         ///   Ищет локализованный ресурс типа Byte[].
         /// </summary>
-        internal static byte[] SignatureVerificationCertificateName {
+        internal static byte[] SignatureVerificationCertificate {
             get {
-                object obj = ResourceManager.GetObject("SignatureVerificationCertificateName", resourceCulture);
+                object obj = ResourceManager.GetObject("SignatureVerificationCertificate", resourceCulture);
                 return ((byte[])(obj));
             }
         }
