@@ -5,7 +5,7 @@ namespace Enterprise.Licensing.LicensingStatus
 {
     public class LicensingStatusChangedEventManager : ILicensingStatusManager, ILicensingStatusChangedEventProvider
     {
-        #region LicesingStatusEvents
+        #region LicensingStatusEvents
 
         public void OnLicensingStatusChanged()
         {
