@@ -102,13 +102,11 @@ namespace Enterprise.Licensing
 
         private string CreateLogEntryEntityText(LicensingStatusInfo2 licensingStatusInfo)
         {
-            IResourceProvider resourceProvider = ResourceProvider;
-
             string activeKeyInfo = GetKeyInfoText(licensingStatusInfo.ActiveKey, licensingStatusInfo);
             string additionalKeyInfo = GetKeyInfoText(licensingStatusInfo.AdditionalKey, licensingStatusInfo);
 
             return EnterpriseResourcesStringsResourceProviderHelper.GetString_Licensing_StatusInfo(
-                resourceProvider, activeKeyInfo, _licensingSubsystemName, additionalKeyInfo);
+                ResourceProvider, activeKeyInfo, _licensingSubsystemName, additionalKeyInfo);
         }
 
         private string GetKeyInfoText(LicenseKeyInfo2 keyInfo, LicensingStatusInfo2 licensingStatusInfo)

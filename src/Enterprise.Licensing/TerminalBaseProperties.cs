@@ -25,9 +25,7 @@ namespace Enterprise.Licensing
         {
             get
             {
-                DateTime issueDate = DateTime.MinValue;
-                _basesGuard.ExecuteWithReadAccess(() => { issueDate = _basesOperations.GetUpdateDate(); return 0; });
-                return issueDate;
+                return _basesGuard.ExecuteWithReadAccess(() => _basesOperations.GetUpdateDate());
             }
         }
 
